@@ -44,9 +44,11 @@ namespace cesky_zabijak.Tests
             System.IO.File.WriteAllText(soubor, Rtf);
             try
             {
-                System.Windows.Forms.Form okno = Zobraz(() => new WindowsFormsApplication1.ModalniOkno().ShowDialog("Nadpis", soubor, 0, 0, 400, 300));
+                string text = null;
+                System.Windows.Forms.Form okno = Zobraz(() => new WindowsFormsApplication1.ModalniOkno().ShowDialog("Nadpis", soubor, 0, 0, 400, 300),
+                    box => text = box.Text.Trim());
                 Xunit.Assert.Equal("Nadpis", okno.Text);
-                Xunit.Assert.Equal("Ahoj svete", Pole(okno).Text.Trim());
+                Xunit.Assert.Equal("Ahoj svete", text);
             }
             finally
             {
@@ -55,21 +57,24 @@ namespace cesky_zabijak.Tests
         }
 
         [Xunit.Fact]
-        public void ShowDialog_bez_souboru_ukaze_prazdne_okno_bez_odkazu()
+        public void ShowDialog_bez_souboru_ukaze_chybu_bez_odkazu()
         {
             WindowsFormsApplication1.ModalniOkno modalni = new WindowsFormsApplication1.ModalniOkno();
             System.Diagnostics.Process puvodni = modalni.p;
-            System.Windows.Forms.Form okno = Zobraz(() => modalni.ShowDialog("Nadpis", "neni_tu.rtf", 0, 0, 400, 300),
-                box => KlikniNaOdkaz(box, "http://example.com/"));
-            Xunit.Assert.Equal("", Pole(okno).Text.Trim());
+            string text = null;
+            Zobraz(() => modalni.ShowDialog("Nadpis", "neni_tu.rtf", 0, 0, 400, 300),
+                box => { text = box.Text; KlikniNaOdkaz(box, "http://example.com/"); });
+            Xunit.Assert.Contains("neni_tu.rtf", text);
             Xunit.Assert.Same(puvodni, modalni.p);
         }
 
         [Xunit.Fact]
         public void ShowRichokno_ukaze_text()
         {
-            System.Windows.Forms.Form okno = Zobraz(() => new WindowsFormsApplication1.ModalniOkno().ShowRichokno("Nadpis", Rtf, 0, 0, 400, 300));
-            Xunit.Assert.Equal("Ahoj svete", Pole(okno).Text.Trim());
+            string text = null;
+            Zobraz(() => new WindowsFormsApplication1.ModalniOkno().ShowRichokno("Nadpis", Rtf, 0, 0, 400, 300),
+                box => text = box.Text.Trim());
+            Xunit.Assert.Equal("Ahoj svete", text);
         }
 
         [Xunit.Fact]

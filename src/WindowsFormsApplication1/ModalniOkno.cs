@@ -42,8 +42,8 @@ namespace WindowsFormsApplication1
             // The dialog is never shown; OpenFile opens FileName directly. The path depends on the
             // process's current directory, which is not always the executable's folder.
             fileDialog.FileName = System.IO.Directory.GetCurrentDirectory() + "/" + nazev_souboru;
-            // Any failure here, such as a missing file or text that is not valid RTF, is
-            // swallowed, and the window still opens with an empty box.
+            // Any failure here, such as a missing file or text that is not valid RTF, shows its
+            // message in the box, and the window still opens.
             try
             {
                 if ((myStream = fileDialog.OpenFile()) != null)
@@ -60,12 +60,14 @@ namespace WindowsFormsApplication1
                     }
                 }
             }
-            catch { }
+            catch (System.Exception chyba) { richtext.Text = chyba.Message; }
+            fileDialog.Dispose();
             prompt.Controls.Add(confirmation);
             prompt.Controls.Add(richtext);
+            prompt.TopMost = true;
             // Blocks until OK or the close box shuts the window.
             prompt.ShowDialog();
-            prompt.TopMost = true;
+            prompt.Dispose();
         }
         public void ShowRichokno(string nazev_formulare, string obsah, int souradnice_x, int souradnice_y, int sirka_formulare, int vyska_formulare)
         {
@@ -98,8 +100,9 @@ namespace WindowsFormsApplication1
             
             prompt.Controls.Add(confirmation);
             prompt.Controls.Add(richtext);
-            prompt.ShowDialog();
             prompt.TopMost = true;
+            prompt.ShowDialog();
+            prompt.Dispose();
         }
 
         void richtextbox_LinkClicked(object sender, System.Windows.Forms.LinkClickedEventArgs e)
@@ -107,7 +110,8 @@ namespace WindowsFormsApplication1
             // Double quotes in the link text become %22 so the link cannot end the quoted argument
             // early and spill extra arguments to the browser.
             string odkaz = (e.LinkText ?? string.Empty).Replace("\"", "%22");
-            // Each click replaces p with the newest browser process.
+            // Each click releases the previous process and keeps the newest browser process in p.
+            p?.Dispose();
             p = System.Diagnostics.Process.Start("IExplore.exe", "\"" + odkaz + "\"");
         }
     }
