@@ -6,7 +6,7 @@ namespace cesky_zabijak.Tests
         private const string Rtf = @"{\rtf1\ansi Ahoj \b svete\b0\par}";
 
         // Runs the modal call; a timer finds its window, does akce in it and clicks OK.
-        private static System.Windows.Forms.Form Zobraz(System.Action zobrazeni, System.Action<System.Windows.Forms.RichTextBox> akce = null)
+        private static System.Windows.Forms.Form Zobraz(System.Action zobrazeni, System.Action<System.Windows.Forms.RichTextBox> akce)
         {
             System.Windows.Forms.Form okno = null;
             using (System.Windows.Forms.Timer casovac = new System.Windows.Forms.Timer { Interval = 100 })
@@ -17,7 +17,7 @@ namespace cesky_zabijak.Tests
                         return;
                     casovac.Stop();
                     okno = System.Windows.Forms.Application.OpenForms[0];
-                    akce?.Invoke(Pole(okno));
+                    akce(Pole(okno));
                     System.Linq.Enumerable.Single(System.Linq.Enumerable.OfType<System.Windows.Forms.Button>(okno.Controls)).PerformClick();
                 };
                 casovac.Start();
