@@ -37,7 +37,7 @@ namespace WindowsFormsApplication1
             System.IO.Stream myStream = null;
             System.Windows.Forms.OpenFileDialog fileDialog = new System.Windows.Forms.OpenFileDialog();
             System.IO.StreamReader reader;
-            string line;
+            string obsah;
             richtext.Clear();
             // The dialog is never shown; OpenFile opens FileName directly. The path depends on the
             // process's current directory, which is not always the executable's folder.
@@ -51,10 +51,10 @@ namespace WindowsFormsApplication1
                     using (myStream)
                     {
                         reader = new System.IO.StreamReader(myStream);
-                        line = reader.ReadToEnd();
+                        obsah = reader.ReadToEnd();
                         reader.Close();
                         richtext.Clear();
-                        richtext.Rtf = line;
+                        richtext.Rtf = obsah;
                         // Links only open when loading succeeded.
                         richtext.LinkClicked += new System.Windows.Forms.LinkClickedEventHandler(this.richtextbox_LinkClicked);
                     }
